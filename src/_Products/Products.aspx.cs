@@ -46,7 +46,8 @@ public partial class _Products_Products : System.Web.UI.Page
             {
 
                 pds.PageSize = 6; //set this to the number of things you want displayed on the page at a time.
-                if (Session["currentPage"] == null)
+                //Making the element current page go back to 1 when a different category has been selected
+                if (Session["currentPage"] == null || first)
                     Session["currentPage"] = 0;
 
                 // The page index lives in the session, so it carries across postbacks and the
@@ -61,11 +62,6 @@ public partial class _Products_Products : System.Web.UI.Page
                 lbNext.Enabled = !pds.IsLastPage;
                 lbPrev.Enabled = !pds.IsFirstPage;
 
-                //Making the element current page go back to 1 when a different category has been selected
-                if (first)
-                {
-                    pds.CurrentPageIndex = 0;
-                }
                 // Shown one-based, so index 0 of 3 pages reads "Page 1 of 3".
                 int displayPage = pds.CurrentPageIndex + 1;
                 lblPage.Text = "Page " + displayPage + " of " + pds.PageCount;
