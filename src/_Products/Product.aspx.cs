@@ -40,10 +40,10 @@ public partial class _Products_Product : System.Web.UI.Page
             lbPrev.Visible = true;
             lblPage.Visible = true;
             // Six related items per page; with 13 items there are 3 pages and the label reads
-            // "Page 1of 3".
+            // "Page 1 of 3".
             pds.PageSize = 6;
-            // The page index lives in the session rather than view state, so it carries over to
-            // every product opened in the same session.
+            // The page index lives in the session rather than view state; Page_Load sets it back
+            // to the first page for each product opened.
             if (Session["currentPage"] == null)
             {
                 Session["currentPage"] = 0;
@@ -59,7 +59,7 @@ public partial class _Products_Product : System.Web.UI.Page
             lbNext.Enabled = !pds.IsLastPage;
             lbPrev.Enabled = !pds.IsFirstPage;
             int currentPage = pds.CurrentPageIndex + 1;
-            lblPage.Text = "Page " + currentPage + "of " + pds.PageCount;
+            lblPage.Text = "Page " + currentPage + " of " + pds.PageCount;
         }
 
         else
@@ -103,6 +103,7 @@ public partial class _Products_Product : System.Web.UI.Page
                 DataTable Product = stockC.ToDataTable();
                 rptProduct.DataSource = Product;
                 rptProduct.DataBind();
+                Session["currentPage"] = 0;
                 BindList();
             }
         }
