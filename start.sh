@@ -3,7 +3,7 @@
 # into src/Bin and starts the site on http://127.0.0.1:8080/ (Mono FastCGI behind nginx).
 set -e
 cd "$(dirname "$0")"
-if ! command -v fastcgi-mono-server4 nginx mysqld curl > /dev/null; then
+if ! dpkg -s mono-complete mono-fastcgi-server4 nginx-light mariadb-server curl > /dev/null 2>&1; then
     apt-get update -q
     DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete mono-fastcgi-server4 nginx-light mariadb-server curl
 fi
