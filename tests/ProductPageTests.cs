@@ -10,7 +10,7 @@ public class ProductPageTests
         Assert.Contains("<p>Cotton apron</p>", html);
         Assert.Contains("<p>R 120.00</p>", html);
         Assert.Contains(">Karoo Crafts</a>", html);
-        Assert.Contains("uploads/1/apron.png", html);
+        Assert.Contains("src=\"/uploads/1/apron.png\"", html);
         // The Candle's special runs today, the Doormat's has ended.
         Assert.Contains("<p>R 60.00</p>", browser.Get("/_Products/Product.aspx?ID=3"));
         Assert.Contains("<p>R 150.00</p>", browser.Get("/_Products/Product.aspx?ID=4"));

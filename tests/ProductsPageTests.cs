@@ -20,7 +20,7 @@ public class ProductsPageTests
         Assert.DoesNotContain("R 99.00", html);
         // Only the Apron's photo file exists; the Basket's is missing.
         Assert.Single(Regex.Matches(html, "src=\"[^\"]*uploads/"));
-        Assert.Contains("uploads/1/apron.png", html);
+        Assert.Contains("src=\"/uploads/1/apron.png\"", html);
     }
 
     [Fact]

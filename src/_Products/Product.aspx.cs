@@ -323,7 +323,7 @@ public partial class _Products_Product : System.Web.UI.Page
  
     private string GetRealPath(string uploadPath)
     {
-        string exh = ConfigurationSettings.AppSettings["uploadURL"];
+        string exh = ConfigurationSettings.AppSettings["uploadRoot"];
         string exh2 = ConfigurationSettings.AppSettings["uploadURL"];
 
         uploadPath = uploadPath.Replace(exh, exh2);

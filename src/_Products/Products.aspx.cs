@@ -289,7 +289,7 @@ public partial class _Products_Products : System.Web.UI.Page
     }
     string GetRealPath(string uploadPath)
     {
-        string ImplantURL = ConfigurationSettings.AppSettings["uploadURL"];
+        string ImplantURL = ConfigurationSettings.AppSettings["uploadRoot"];
         string RealURL = ConfigurationSettings.AppSettings["uploadURL"];
         return uploadPath.Replace(ImplantURL, RealURL);
     }
