@@ -18,6 +18,15 @@ class Browser
         return Send(new HttpRequestMessage(HttpMethod.Get, path));
     }
 
+    // Opens path in the same session, then comes back to this page as the Back button does.
+    public void OpenAndGoBack(string path)
+    {
+        string html = Html, current = url;
+        Get(path);
+        Html = html;
+        url = current;
+    }
+
     // Clicks a LinkButton of the page's content, e.g. "lbNext".
     public string Click(string link)
     {

@@ -28,6 +28,10 @@ public class ProductPageTests
         Assert.Contains("<p>Hammock</p>", browser.Html);
         Assert.DoesNotContain("Ironing Board", browser.Html);
         Assert.Contains("Page 1 of 2", browser.Click("lbPrev"));
+        // Another product opened in between resets the shared index; Prev from the page gone back to stays in range.
+        browser.Click("lbNext");
+        browser.OpenAndGoBack("/_Products/Product.aspx?ID=2");
+        Assert.Contains("Page 1 of 2", browser.Click("lbPrev"));
         browser.Press("rptProducts", 1, "imgbtnPhoto");
         Assert.EndsWith("/_Products/Product.aspx?ID=3", browser.Location);
     }

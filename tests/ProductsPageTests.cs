@@ -45,6 +45,10 @@ public class ProductsPageTests
         Assert.Equal(new[] { "Glass Jar", "Hammock" }, browser.Names("h3"));
         Assert.Contains("Page 1 of 2", browser.Click("lbPrev"));
         Assert.Equal("Apron", browser.Names("h3").First());
+        // A product page opened in between resets the shared index; Prev from the page gone back to stays in range.
+        browser.Click("lbNext");
+        browser.OpenAndGoBack("/_Products/Product.aspx?ID=1");
+        Assert.Contains("Page 1 of 2", browser.Click("lbPrev"));
     }
 
     [Fact]

@@ -43,14 +43,13 @@ public partial class _Products_Product : System.Web.UI.Page
             // "Page 1 of 3".
             pds.PageSize = 6;
             // The page index lives in the session rather than view state; Page_Load sets it back
-            // to the first page for each product opened.
-            if (Session["currentPage"] == null)
+            // to the first page for each product opened. An index outside this list's pages, as
+            // the listing or another product page of the session may leave it, starts it there too.
+            if (Session["currentPage"] == null || (int)Session["currentPage"] < 0 || (int)Session["currentPage"] >= pds.PageCount)
             {
                 Session["currentPage"] = 0;
             }
 
-            // The stored index is assigned with no range check, so it relies on the Prev and Next
-            // buttons only being enabled within range.
             pds.CurrentPageIndex = (int)Session["currentPage"];
 
 

@@ -46,8 +46,9 @@ public partial class _Products_Products : System.Web.UI.Page
             {
 
                 pds.PageSize = 6; //set this to the number of things you want displayed on the page at a time.
-                //Making the element current page go back to 1 when a different category has been selected
-                if (Session["currentPage"] == null || first)
+                //Making the element current page go back to 1 when a different category has been selected,
+                //or when another page of the session left an index outside this list's pages
+                if (Session["currentPage"] == null || first || (int)Session["currentPage"] < 0 || (int)Session["currentPage"] >= pds.PageCount)
                     Session["currentPage"] = 0;
 
                 // The page index lives in the session, so it carries across postbacks and the
