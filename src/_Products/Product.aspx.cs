@@ -20,7 +20,7 @@ public partial class _Products_Product : System.Web.UI.Page
         Bralafen.DAL.StockItem stockitem = new Bralafen.DAL.StockItem(Request.QueryString["ID"]);
         Query qr = new Query(StockItem.Schema);
         // Related items share the shown product's low category and must be published.
-        qr.AddWhere(StockItem.Columns.LowCategoryId, (int)stockitem.ItemCategoryLow.ItemCategoryLowId);
+        qr.AddWhere(StockItem.Columns.LowCategoryId, stockitem.ItemCategoryLow.ItemCategoryLowId);
         qr.AND(StockItem.Columns.PublishItem, true);
         ArrayList ar = new ArrayList();
         ar.Add(Request.QueryString["ID"]);
@@ -134,7 +134,7 @@ public partial class _Products_Product : System.Web.UI.Page
                 && seStock.SpecialEnd >= DateTime.Today)
                 it = Convert.ToDecimal(seStock.SpecialPrice);
             else
-                it = Convert.ToDecimal(seStock.SellingPricePerUnit);
+                it = seStock.SellingPricePerUnit;
 
             // A cart entry is the text "id|I|1"; the loop below matches on the first two fields,
             // so this layout must stay in step with it.

@@ -21,12 +21,11 @@ public partial class _Products_Products : System.Web.UI.Page
             if (Request.QueryString["CategoryID"] != null)
                 q.AddWhere("LowCategoryId", Request.QueryString["CategoryID"]);
             if(Request.QueryString["HighCategoryID"] != null)
-                q.AddWhere("HighCategoryId", Request.QueryString["HIghCategoryID"]);
+                q.AddWhere("HighCategoryId", Request.QueryString["HighCategoryID"]);
 
-            bool first = true;
             // A missing session value converts to false, so only Page_Load's first-request flag
             // marks a freshly chosen category.
-            first = System.Convert.ToBoolean(Session["first"]);
+            bool first = System.Convert.ToBoolean(Session["first"]);
 
             q.AND("PublishItem", true);
             q.ORDER_BY("Name", "asc");
@@ -120,7 +119,7 @@ public partial class _Products_Products : System.Web.UI.Page
             if (prod.SpecialPrice != null && prod.SpecialPrice > 0 && prod.SpecialStart <= DateTime.Today && prod.SpecialEnd >= DateTime.Today)
                 RealPrice = System.Convert.ToDecimal(prod.SpecialPrice);
             else
-                RealPrice = System.Convert.ToDecimal(prod.SellingPricePerUnit);  //this gets the actual selling price for the stock item
+                RealPrice = prod.SellingPricePerUnit;  //this gets the actual selling price for the stock item
 
             //make a string 
             string newItem = e.CommandArgument.ToString();
