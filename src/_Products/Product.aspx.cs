@@ -126,15 +126,15 @@ public partial class _Products_Product : System.Web.UI.Page
             int ID = int.Parse(cmdArg);
 
             Bralafen.DAL.StockItem seStock = new Bralafen.DAL.StockItem(ID);
-            decimal it;
+            decimal price;
             // An offer price applies only when it is above zero and today lies within its start
             // and end dates, both days included. The same test appears in both bind handlers, so a
             // change here must be copied there.
             if (seStock.SpecialPrice != null && seStock.SpecialPrice > 0 && seStock.SpecialStart <= DateTime.Today
                 && seStock.SpecialEnd >= DateTime.Today)
-                it = Convert.ToDecimal(seStock.SpecialPrice);
+                price = Convert.ToDecimal(seStock.SpecialPrice);
             else
-                it = seStock.SellingPricePerUnit;
+                price = seStock.SellingPricePerUnit;
 
             // A cart entry is the text "id|I|1"; the loop below matches on the first two fields,
             // so this layout must stay in step with it.
@@ -153,7 +153,7 @@ public partial class _Products_Product : System.Web.UI.Page
                 }
                 // The total grows by the same price the page shows, and the master page is told so
                 // its displayed total stays current.
-                Session["total"] = (decimal)Session["total"] + it;
+                Session["total"] = (decimal)Session["total"] + price;
                 ((page_Internet)this.Master).UpdateTotal(); 
                 
                 ArrayList Cart = new ArrayList();
@@ -181,7 +181,7 @@ public partial class _Products_Product : System.Web.UI.Page
                     {
                         Session["total"] = Convert.ToDecimal(0);
                     }
-                    Session["total"] = (decimal)Session["total"] + it;
+                    Session["total"] = (decimal)Session["total"] + price;
                     ((page_Internet)this.Master).UpdateTotal(); 
                     
                     ar.Add(sval);
@@ -205,7 +205,7 @@ public partial class _Products_Product : System.Web.UI.Page
         Literal lhDesc = e.Item.FindControl("litDescription") as Literal;
         Literal lhPrice = e.Item.FindControl("litPrice") as Literal;
         
-        HyperLink LegalEntity = e.Item.FindControl("hyperlinkLegal") as HyperLink;
+        HyperLink hyperlinkLegal = e.Item.FindControl("hyperlinkLegal") as HyperLink;
 
         // The id bound into the template is read back and used to reload the full item with its
         // seller and photos.
@@ -213,7 +213,7 @@ public partial class _Products_Product : System.Web.UI.Page
         Bralafen.DAL.StockItem stk = new Bralafen.DAL.StockItem(ItemId);
         Bralafen.DAL.LegalEntity legal = new Bralafen.DAL.LegalEntity(stk.LegalEntityId);
 
-        LegalEntity.Text = legal.Name;
+        hyperlinkLegal.Text = legal.Name;
        lhID.Text = stk.ItemId.ToString();
        
             lhName.Text= stk.Name.ToString();
@@ -249,8 +249,8 @@ public partial class _Products_Product : System.Web.UI.Page
           
                 imgP.ImageUrl = GetRealPath(pics.Path);
                 
-                System.Drawing.Image Bimap = System.Drawing.Image.FromFile(rootF);
-                Bimap.Dispose();
+                System.Drawing.Image image = System.Drawing.Image.FromFile(rootF);
+                image.Dispose();
           
             }
             // Only the first photo is looked at; if its file is missing, no later photo is tried
@@ -284,9 +284,9 @@ public partial class _Products_Product : System.Web.UI.Page
         string ItemId = lhID.Text;
 
             Bralafen.DAL.StockItem stk = new Bralafen.DAL.StockItem(ItemId);
-            Bralafen.DAL.PhotoCollection pphoto = new PhotoCollection();
-            pphoto.Where("ItemId", ItemId);
-            pphoto.Load();
+            Bralafen.DAL.PhotoCollection photos = new PhotoCollection();
+            photos.Where("ItemId", ItemId);
+            photos.Load();
 
             lhID.Text = stk.ItemId.ToString();
             lhName.Text = stk.Name.ToString();
@@ -296,7 +296,7 @@ public partial class _Products_Product : System.Web.UI.Page
             else
                 lhPrice.Text = "R " + stk.SellingPricePerUnit.ToString();
 
-            foreach (Bralafen.DAL.Photo pics in pphoto.GetList())
+            foreach (Bralafen.DAL.Photo pics in photos.GetList())
           {
             string fn =ConfigurationSettings.AppSettings["uploadRoot"];
 
@@ -311,8 +311,8 @@ public partial class _Products_Product : System.Web.UI.Page
                 ImageButton imgP = (ImageButton)e.Item.FindControl("imgbtnPhoto");
                 imgP.ImageUrl = GetRealPath(pics.Path);
                
-                System.Drawing.Image Bimap = System.Drawing.Image.FromFile(rootF);
-                Bimap.Dispose();
+                System.Drawing.Image image = System.Drawing.Image.FromFile(rootF);
+                image.Dispose();
           
             }
             break;
@@ -322,10 +322,10 @@ public partial class _Products_Product : System.Web.UI.Page
  
     private string GetRealPath(string uploadPath)
     {
-        string exh = ConfigurationSettings.AppSettings["uploadRoot"];
-        string exh2 = ConfigurationSettings.AppSettings["uploadURL"];
+        string uploadRoot = ConfigurationSettings.AppSettings["uploadRoot"];
+        string uploadURL = ConfigurationSettings.AppSettings["uploadURL"];
 
-        uploadPath = uploadPath.Replace(exh, exh2);
+        uploadPath = uploadPath.Replace(uploadRoot, uploadURL);
         return uploadPath;
     }
    

@@ -145,9 +145,9 @@ public partial class _Products_Products : System.Web.UI.Page
                 page_Internet m_page = (page_Internet)this.Master;
                 m_page.UpdateTotal();
 
-                ArrayList fic = new ArrayList();
-                fic.Add(newItem);
-                Session["ShoppingCart"] = fic;
+                ArrayList newCart = new ArrayList();
+                newCart.Add(newItem);
+                Session["ShoppingCart"] = newCart;
             }
 
             //Handle if the arrayslist isn't empry
@@ -267,10 +267,10 @@ public partial class _Products_Products : System.Web.UI.Page
             string uploadpath = Server.MapPath(rootpath);
             uploadpath += photo.Filename;
 
-            string connectString1 = System.Configuration.ConfigurationSettings.AppSettings["Connect1"];
-            string connectString2 = System.Configuration.ConfigurationSettings.AppSettings["Connect2"];
+            string Connect1 = System.Configuration.ConfigurationSettings.AppSettings["Connect1"];
+            string Connect2 = System.Configuration.ConfigurationSettings.AppSettings["Connect2"];
 
-            uploadpath = uploadpath.Replace(connectString1, connectString2);
+            uploadpath = uploadpath.Replace(Connect1, Connect2);
 
             ImageButton imgbtnPhoto = e.Item.FindControl("imgbtnPhoto") as ImageButton;
 
@@ -280,8 +280,8 @@ public partial class _Products_Products : System.Web.UI.Page
             {
                 //get the image Path from photo
                 imgbtnPhoto.ImageUrl = GetRealPath(photo.Path);
-                System.Drawing.Image Resizeimage = System.Drawing.Image.FromFile(uploadpath);
-                Resizeimage.Dispose();
+                System.Drawing.Image image = System.Drawing.Image.FromFile(uploadpath);
+                image.Dispose();
             }
             // Only the first photo of the item is used.
             break;
@@ -289,8 +289,8 @@ public partial class _Products_Products : System.Web.UI.Page
     }
     string GetRealPath(string uploadPath)
     {
-        string ImplantURL = ConfigurationSettings.AppSettings["uploadRoot"];
-        string RealURL = ConfigurationSettings.AppSettings["uploadURL"];
-        return uploadPath.Replace(ImplantURL, RealURL);
+        string uploadRoot = ConfigurationSettings.AppSettings["uploadRoot"];
+        string uploadURL = ConfigurationSettings.AppSettings["uploadURL"];
+        return uploadPath.Replace(uploadRoot, uploadURL);
     }
 }
